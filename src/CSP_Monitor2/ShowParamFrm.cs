@@ -8,6 +8,7 @@ using System.Xml;
 using System.Threading;
 using System.Diagnostics;
 
+using ComTest;
 using EvteBex_BMS;
 using EvteBex_BMS.SerialAssist;
 
@@ -362,6 +363,7 @@ namespace CSP_Monitor2
                 this.button1.Text = "Read";
                 this.button3.Text = "Save";
                 this.button4.Text = "Download";
+                this.button5.Text = "Export";
                 label1.Text = "Type ：";
                 groupBox1.Text = "Please choose material";
                 dataGridView1.Columns[0].HeaderText = "Number";
@@ -384,6 +386,7 @@ namespace CSP_Monitor2
                 this.button1.Text = "读取";
                 this.button3.Text = "保存";
                 button4.Text = "下载";
+                button5.Text = "导出";
                 label1.Text = "型号 ：";
                 groupBox1.Text = "请选择材质";
                 dataGridView1.Columns[0].HeaderText = "序号";
@@ -635,10 +638,31 @@ namespace CSP_Monitor2
             }
         }
 
+        /// <summary>
+        /// 跟随读取参数（0x01）的应答：数值 K 填入参数表第 K 行，开关位 K 填入开关表第 K 行
+        /// </summary>
         private void timer1_Tick(object sender, EventArgs e)
         {
-            
-
+            byte[] reply = C_ComPort.iBytes;
+            if (reply == null || reply[2] != 0x01) return;
+            timer1.Enabled = false;
+            GloableValue.readParamStartFlag = false;
+            // openXML lays out the names, units and switch names; its message stands when it fails.
+            if (openXML() == 0) return;
+            string[] parts = BmsFrame.Data(reply).Split(';');
+            string[] values = parts[0].Split(',');
+            for (int k = 0; k < values.Length && k < dataGridView1.Rows.Count; k++)
+            {
+                dataGridView1.Rows[k].Cells[2].Value = values[k];
+            }
+            for (int k = 0; k < parts[1].Length && k < dataGridView2.Rows.Count; k++)
+            {
+                dataGridView2.Rows[k].Cells[2].Value = parts[1][k] == '1' ? "On" : "Off";
+            }
+            // 数据文件的表头按这三个数建列
+            GloableValue.nbCell = byte.Parse(values[0]);
+            GloableValue.nbThC = byte.Parse(values[1]);
+            GloableValue.nbThP = byte.Parse(values[2]);
         }
 
         /// <summary>
@@ -647,8 +671,54 @@ namespace CSP_Monitor2
 
         private void button4_Click(object sender, EventArgs e)
         {
+            // 参数表第 0-46 行依次对应 openParamRange 各项的字段
+            string[] fields = { "nbCell", "nbThC", "nbThP", "rPoor", "rFull", "Rsn",
+                "thPwrHPrt", "thPwrHRls", "thPwrDPrt", "thPwrDRls", "thChgHPrt", "thChgHRls", "thDsgHPrt", "thDsgHRls",
+                "thChgLPrt", "thChgLRls", "thDsgLPrt", "thDsgLRls", "thChgDPrt", "thChgDRls", "thDsgDPrt", "thDsgDRls",
+                "iValidL", "iValidH", "iChgAct", "iDsgAct", "iChgThrld", "iDsgThrld", "vValidL", "vValidD", "vPwrDown",
+                "vVHPrt", "vVHRls", "vVLPrt", "vVLRls", "vCHPrt", "vCHRls", "vCLPrt", "vCLRls", "vBlsEn", "vBlsDiff",
+                "v90", "v07", "cRemain", "cDesign", "tAONormal", "tAOPwrDown0" };
+            try
+            {
+                for (int k = 0; k < fields.Length; k++)
+                {
+                    System.Reflection.FieldInfo field = this.GetType().GetField(fields[k]);
+                    field.SetValue(this, Convert.ChangeType(dataGridView1.Rows[k].Cells[2].Value, field.FieldType));
+                }
+            }
+            catch
+            {
+                MessageBox.Show(MainScreen.mark == 1 ? "Data Error！" : "数据范围不对！");
+                return;
+            }
+            if (openParamRange("dormera_range") == 1 && CompareRange() == 1)
+            {
+                string data = "";
+                for (int k = 0; k < dataGridView1.Rows.Count; k++)
+                {
+                    data += (k > 0 ? "," : "") + dataGridView1.Rows[k].Cells[2].Value;
+                }
+                data += ";";
+                for (int k = 0; k < dataGridView2.Rows.Count; k++)
+                {
+                    data += "On".Equals(dataGridView2.Rows[k].Cells[2].Value) ? "1" : "0";
+                }
+                BmsFrame.Send(0x02, data);
+                MessageBox.Show(MainScreen.mark == 1 ? "Download done！" : "下载完成！");
+            }
+        }
 
-
+        /// <summary>
+        /// 导出参数表到 Excel
+        /// </summary>
+        private void button5_Click(object sender, EventArgs e)
+        {
+            SaveFileDialog dialog = new SaveFileDialog();
+            dialog.Filter = "Excel文件(*.xls)|*.xls";
+            if (dialog.ShowDialog() == DialogResult.OK)
+            {
+                RenteTro.Export.Exp(dataGridView1, dialog.FileName);
+            }
         }
 
         private void button3_Click(object sender, EventArgs e)

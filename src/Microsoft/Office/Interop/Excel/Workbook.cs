@@ -1,0 +1,11 @@
+using System;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+
+namespace Microsoft.Office.Interop.Excel
+{
+    [ComImport, TypeIdentifier, Guid("000208DA-0000-0000-C000-000000000046")]
+    public interface Workbook : _Workbook
+    {
+    }
+}

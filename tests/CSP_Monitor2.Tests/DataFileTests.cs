@@ -1,0 +1,134 @@
+using System;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using EvteBex_BMS;
+using EvteBex_BMS.SerialAssist;
+using Xunit;
+
+namespace CSP_Monitor2.Tests
+{
+    public class DataFileTests : ProgramTest
+    {
+        const string ChineseHeader = "日期时间,Pack编号,电芯串数,电流值A,总容量,剩余容量,循环次数,电芯状态,1#电芯电压mV,2#电芯电压mV,温感数量,电芯温度1 ℃,MOS温度1 ℃,平衡状态,开关状态,";
+
+        public DataFileTests()
+        {
+            // As a parameter read leaves them.
+            GloableValue.nbCell = 2;
+            GloableValue.nbThC = 1;
+            GloableValue.nbThP = 1;
+        }
+
+        [Fact]
+        public void Recording_WritesTheModelsHeaderThenEachReply()
+        {
+            OpenPort("BWBM-601");
+            Get<CheckBox>(Main, "checkBox1").Checked = true;
+            Assert.Equal(Folder + "\\Data\\BWBM-601-" + DateTime.Now.ToString("yyyyMMdd") + ".csv", GloableValue.DataFileName);
+            Click(Main, "timer1_Tick");
+            Assert.Equal(BmsFrame.Build(0x03, ""), Bms.Read());
+            string line = "2026-12-13 10:00:00,1,2,0.5,50,40,12,0,3500,3501,2,25,26,0,1001";
+            Reply(0x03, line);
+            Click(Main, "timer1_Tick");
+            Assert.Equal(BmsFrame.Build(0x03, ""), Bms.Read());
+            Assert.Equal(new[] { ChineseHeader, line }, File.ReadAllLines(GloableValue.DataFileName));
+        }
+
+        [Fact]
+        public void Poll_AsksForRecordDataWithRadioButton4_AndWaitsForAParameterRead()
+        {
+            OpenPort("BWBM-601");
+            Main.radioButton4.Checked = true;
+            Get<CheckBox>(Main, "checkBox1").Checked = true;
+            GloableValue.readParamStartFlag = true;
+            Click(Main, "timer1_Tick");
+            Assert.Empty(Bms.Read(300));
+            GloableValue.readParamStartFlag = false;
+            Click(Main, "timer1_Tick");
+            Assert.Equal(BmsFrame.Build(0x04, ""), Bms.Read());
+        }
+
+        [Fact]
+        public void DataFileHeldOpen_SendsTheLineToTheNextNumberedFileWithAHeader()
+        {
+            GloableValue.BMS_typeName = "BWBM-601";
+            GloableValue.savedDataFilePath = Folder;
+            GloableValue.tempDataFileName = "BWBM-601";
+            string held = Path.Combine(Folder, "held.csv");
+            using (new FileStream(held, FileMode.Create, FileAccess.Write, FileShare.None))
+            {
+                CsvStreamWriter.SaveDataLineToCSV("line", held);
+            }
+            Assert.StartsWith(Folder + "\\Data\\BWBM-601-" + DateTime.Now.ToString("yyyyMMdd"), GloableValue.DataFileName);
+            Assert.Equal(new[] { ChineseHeader }, File.ReadAllLines(GloableValue.DataFileName));
+        }
+
+        [Theory]
+        [InlineData(1, "BWBM-601", false, "Datetime,Pack NO.,Core number,Current(A),Total Capacity,Residue Capacity,Cycle,Status,1#cell (mV),2#cell (mV),temperature total,Core temperature1 ℃,MOS temperature1 ℃,Balance Status,Switch Status")]
+        [InlineData(1, "BWBM-62xx", true, "No.,Datetime ,Pack Status,Cell number,Total voltage,Total Current,Residue Capacity,Total Capacity,Cycle,1#Core (mV),2#Core (mV),Core temperature1 ℃,MOS temperature1 ℃,Core Max voltage,Max number,Core Min voltage,Min number,Average Voltage,Balance status,Switch status")]
+        [InlineData(0, "BWBM-62xx", true, "记录编号,时间,电芯状态,电芯串数,电芯总压,总电流,剩余容量,总容量,循环次数,1#电芯电压mV,2#电芯电压mV,电芯温度1 ℃,MOS温度1 ℃,最高电芯电压,最高电芯编号,最低电芯电压,最低电芯编号,电芯平均电压,均衡状态,开关状态")]
+        [InlineData(0, "BWBM-62xx", false, ChineseHeader)]
+        public void RecordHeader_FollowsLanguageRadioButton4AndCounts(int mark, string model, bool record, string header)
+        {
+            MainScreen.mark = mark;
+            GloableValue.BMS_typeName = model;
+            Main.radioButton4.Checked = record;
+            string path = Path.Combine(Folder, "header.csv");
+            CsvStreamWriter.CreateRecordDataCSV(path);
+            Assert.Equal(new[] { header }, File.ReadAllLines(path));
+        }
+
+        /// <summary>
+        /// Takes the poll's turns through a record list, the device giving the rows and then an
+        /// empty reply; gives back the lines of the file the message names.
+        /// </summary>
+        string[] ReadList(byte cmd, string[] rows)
+        {
+            for (int k = 0; k <= rows.Length; k++)
+            {
+                Click(Main, "timer1_Tick");
+                Assert.Equal(BmsFrame.Build(cmd, k.ToString()), Bms.Read());
+                Reply(cmd, k < rows.Length ? rows[k] : "");
+            }
+            Click(Main, "timer1_Tick");
+            string path = Boxes.Single().Substring("已保存到 ".Length);
+            Assert.StartsWith(Folder + "\\Data\\" + (cmd == 0x05 ? "OldData-" : "OldAlarm-"), path);
+            return File.ReadAllLines(path);
+        }
+
+        [Fact]
+        public void History_TwoRecordsThenAnEmptyReply_GiveTheOldDataFile()
+        {
+            OpenPort("BWBM-601");
+            Click(Main, "button3_Click");
+            string[] rows = { "2026-12-13 10:00:00,1,2,500,3500,3501", "2026-12-13 10:00:01,1,2,-500,3490,3491" };
+            string[] lines = ReadList(0x05, rows);
+            Assert.StartsWith("日期时间,Pack编号,电芯串数,电流值mA,1#电芯电压mV,", lines[0]);
+            Assert.EndsWith("30#电芯电压mV,平衡状态,温感数量,电芯温度点1 ℃,电芯温度点2 ℃,电芯温度点3 ℃,电芯温度点4 ℃,电芯温度点5 ℃,电芯温度点6 ℃,电芯温度点7 ℃,电芯温度点8 ℃,循环次数,剩余容量mAh,总容量mAh,开关状态,", lines[0]);
+            Assert.Equal(rows, lines.Skip(1));
+        }
+
+        [Fact]
+        public void Alarms_WithNoRecords_GiveTheHeaderAlone()
+        {
+            OpenPort("BWBM-601");
+            Call(Main, "button3_Click", Get<Button>(Main, "button4"), EventArgs.Empty);
+            Assert.Equal(new[] { "报警类型,Pack组号,电芯编号,日期时间" }, ReadList(0x06, new string[0]));
+        }
+
+        [Fact]
+        public void RecordTable_FieldWithACommaOrAQuote_IsQuoted()
+        {
+            DataTable table = new DataTable();
+            table.Columns.Add();
+            table.Columns.Add();
+            table.Columns.Add();
+            table.Rows.Add("Overvoltage,1", "say \"hi\"", "plain");
+            string path = Path.Combine(Folder, "table.csv");
+            CsvStreamWriter.SaveDataTableToCSV(table, path);
+            Assert.Equal(new[] { "\"Overvoltage,1\",\"say \"\"hi\"\"\",plain" }, File.ReadAllLines(path));
+        }
+    }
+}
