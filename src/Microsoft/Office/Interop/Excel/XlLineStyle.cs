@@ -1,6 +1,8 @@
+using System.Runtime.InteropServices;
+
 namespace Microsoft.Office.Interop.Excel
 {
-    [System.Runtime.InteropServices.TypeIdentifier("00020813-0000-0000-C000-000000000046", "Microsoft.Office.Interop.Excel.XlLineStyle")]
+    [TypeIdentifier("00020813-0000-0000-C000-000000000046", "Microsoft.Office.Interop.Excel.XlLineStyle")]
     public enum XlLineStyle
     {
         xlContinuous = 1,
