@@ -139,22 +139,23 @@ namespace EvteBex_BMS
             byte[] reply = C_ComPort.iBytes;
             if (reply != null && reply[2] == lastCmd)
             {
+                // 每个应答只取一次：不再请求时，留在 iBytes 里的应答不会再写入
+                lastCmd = 0;
                 string data = BmsFrame.Data(reply);
-                if (lastCmd == 0x03 || lastCmd == 0x04)
+                if (reply[2] == 0x03 || reply[2] == 0x04)
                 {
                     CsvStreamWriter.SaveDataLineToCSV(data, GloableValue.DataFileName);
                 }
-                else if (lastCmd == listCmd && data == "")
+                else if (reply[2] == listCmd && data == "")
                 {
                     // 空应答：记录读完，写入文件
                     string path = GloableValue.savedDataFilePath + "\\Data\\" + (listCmd == 0x05 ? "OldData-" : "OldAlarm-") + DateTime.Now.ToString("yyyyMMddHHmmss") + ".csv";
                     if (listCmd == 0x05) CsvStreamWriter.CreateOldDataCSV(path); else CsvStreamWriter.CreateOldAlarmCSV(path);
                     CsvStreamWriter.SaveDataTableToCSV(listTable, path);
                     listCmd = 0;
-                    lastCmd = 0;
                     MessageBox.Show((mark == 1 ? "Saved to " : "已保存到 ") + path);
                 }
-                else if (lastCmd == listCmd)
+                else if (reply[2] == listCmd)
                 {
                     string[] fields = data.Split(',');
                     while (listTable.Columns.Count < fields.Length) listTable.Columns.Add();

@@ -33,7 +33,12 @@ namespace CSP_Monitor2.Tests
             Reply(0x03, line);
             Click(Main, "timer1_Tick");
             Assert.Equal(BmsFrame.Build(0x03, ""), Bms.Read());
-            Assert.Equal(new[] { ChineseHeader, line }, File.ReadAllLines(GloableValue.DataFileName));
+            // Once recording stops, the last reply is written once only.
+            Reply(0x03, line);
+            Get<CheckBox>(Main, "checkBox1").Checked = false;
+            Click(Main, "timer1_Tick");
+            Click(Main, "timer1_Tick");
+            Assert.Equal(new[] { ChineseHeader, line, line }, File.ReadAllLines(GloableValue.DataFileName));
         }
 
         [Fact]
