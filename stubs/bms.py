@@ -9,7 +9,8 @@ answers:
   0x01 read parameters   v1,...,vN;b1...bM   (values in file order; switch bits 1 = On)
   0x02 write parameters  stores the same form, answers with no data
   0x03 real-time data    one line in the order of the real-time header of CreateRecordDataCSV
-  0x04 record data       one line in the order of the record header
+  0x04 record data       BWBM-601/614: as 0x03, the header those two get with either radio button;
+                         the others: one line in the order of the record header
   0x05 history record K  one line in the order of CreateOldDataCSV's header, empty when none
   0x06 alarm record K    one line in the order of CreateOldAlarmCSV's header, empty when none
 Readings are simulated around the middle of the starting cell alarm values; each one is kept as
@@ -59,7 +60,7 @@ def reading(cmd):
             alarms.append("%s,1,%d,%s" % ("Overvoltage" if v > high else "Undervoltage", k + 1, stamp))
     del history[:-KEEP], alarms[:-KEEP]
     balance, switch = "0", bits
-    if cmd == 0x03:
+    if cmd == 0x03 or MODEL in ("BWBM-601", "BWBM-614"):
         line = [stamp, 1, cells_n, current, design, remain, cycle, 0] + cells + [temp_c + temp_p] + temps + [balance, switch]
     else:
         top, low = max(cells), min(cells)

@@ -646,7 +646,6 @@ namespace CSP_Monitor2
             byte[] reply = C_ComPort.iBytes;
             if (reply == null || reply[2] != 0x01) return;
             timer1.Enabled = false;
-            GloableValue.readParamStartFlag = false;
             // openXML lays out the names, units and switch names; its message stands when it fails.
             if (openXML() == 0) return;
             string[] parts = BmsFrame.Data(reply).Split(';');
@@ -659,10 +658,6 @@ namespace CSP_Monitor2
             {
                 dataGridView2.Rows[k].Cells[2].Value = parts[1][k] == '1' ? "On" : "Off";
             }
-            // 数据文件的表头按这三个数建列
-            GloableValue.nbCell = byte.Parse(values[0]);
-            GloableValue.nbThC = byte.Parse(values[1]);
-            GloableValue.nbThP = byte.Parse(values[2]);
         }
 
         /// <summary>

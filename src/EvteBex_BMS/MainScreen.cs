@@ -87,7 +87,7 @@ namespace EvteBex_BMS
         }
 
         /// <summary>
-        /// 读取参数：应答由参数管理的 timer1 处理
+        /// 读取参数：应答由轮询和参数管理的 timer1 处理
         /// </summary>
         private void button24_Click(object sender, EventArgs e)
         {
@@ -135,8 +135,21 @@ namespace EvteBex_BMS
         /// </summary>
         private void timer1_Tick(object sender, EventArgs e)
         {
-            if (!C_ComPort.IsOpenCom || GloableValue.readParamStartFlag) return;
+            if (!C_ComPort.IsOpenCom) return;
             byte[] reply = C_ComPort.iBytes;
+            if (GloableValue.readParamStartFlag)
+            {
+                // 读取参数的应答：数据文件的表头按前三个数建列；本次不发送，参数管理的 timer1 仍可取同一应答
+                if (reply != null && reply[2] == 0x01)
+                {
+                    string[] values = BmsFrame.Data(reply).Split(';')[0].Split(',');
+                    GloableValue.nbCell = byte.Parse(values[0]);
+                    GloableValue.nbThC = byte.Parse(values[1]);
+                    GloableValue.nbThP = byte.Parse(values[2]);
+                    GloableValue.readParamStartFlag = false;
+                }
+                return;
+            }
             if (reply != null && reply[2] == lastCmd)
             {
                 // 每个应答只取一次：不再请求时，留在 iBytes 里的应答不会再写入

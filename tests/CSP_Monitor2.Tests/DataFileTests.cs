@@ -42,15 +42,21 @@ namespace CSP_Monitor2.Tests
         }
 
         [Fact]
-        public void Poll_AsksForRecordDataWithRadioButton4_AndWaitsForAParameterRead()
+        public void Poll_TakesTheCountsFromAMainScreenRead_ThenAsksForDataAgain()
         {
             OpenPort("BWBM-601");
-            Main.radioButton4.Checked = true;
+            Click(Main, "button24_Click");
+            Assert.Equal(BmsFrame.Build(0x01, ""), Bms.Read());
             Get<CheckBox>(Main, "checkBox1").Checked = true;
-            GloableValue.readParamStartFlag = true;
+            Click(Main, "timer1_Tick");
+            Reply(0x01, "13,4,2,5;01");
             Click(Main, "timer1_Tick");
             Assert.Empty(Bms.Read(300));
-            GloableValue.readParamStartFlag = false;
+            Assert.Equal(new byte[] { 13, 4, 2 }, new[] { GloableValue.nbCell, GloableValue.nbThC, GloableValue.nbThP });
+            Assert.False(GloableValue.readParamStartFlag);
+            Click(Main, "timer1_Tick");
+            Assert.Equal(BmsFrame.Build(0x03, ""), Bms.Read());
+            Main.radioButton4.Checked = true;
             Click(Main, "timer1_Tick");
             Assert.Equal(BmsFrame.Build(0x04, ""), Bms.Read());
         }

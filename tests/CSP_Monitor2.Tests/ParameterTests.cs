@@ -22,19 +22,18 @@ namespace CSP_Monitor2.Tests
         }
 
         [Fact]
-        public void Read_FillsBothGridsAndTheCounts()
+        public void Read_FillsBothGrids_AfterThePollTookItsCounts()
         {
             ShowParamFrm window = OpenParameterWindow("BWBM-601");
             Click(window, "button1_Click_1");
             Assert.Equal(BmsFrame.Build(0x01, ""), Bms.Read());
             string[] values = Enumerable.Range(14, 47).Select(v => v.ToString()).ToArray();
             Reply(0x01, string.Join(",", values) + ";0110");
+            Click(Main, "timer1_Tick");
             Click(window, "timer1_Tick");
             Assert.Equal(values, Column(window.dataGridView1));
             Assert.Equal("电芯串数", window.dataGridView1.Rows[0].Cells[1].Value);
             Assert.Equal(new[] { "Off", "On", "On", "Off" }, Column(window.dataGridView2));
-            Assert.Equal(new byte[] { 14, 15, 16 }, new[] { GloableValue.nbCell, GloableValue.nbThC, GloableValue.nbThP });
-            Assert.False(GloableValue.readParamStartFlag);
             Assert.False(Get<Timer>(window, "timer1").Enabled);
         }
 
@@ -49,7 +48,6 @@ namespace CSP_Monitor2.Tests
             Assert.Contains("参数文件不存在", Boxes);
             Assert.Equal(0, window.dataGridView1.Rows.Count);
             Assert.Equal(0, window.dataGridView2.Rows.Count);
-            Assert.False(GloableValue.readParamStartFlag);
         }
 
         /// <summary>
