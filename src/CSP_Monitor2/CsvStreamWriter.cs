@@ -9,6 +9,8 @@ namespace CSP_Monitor2
     class CsvStreamWriter
     {
         private static int errori = 0;
+        // Set while a failed data line moves to a new file, so the move is tried once only.
+        private static bool renaming = false;
 
         /// <summary>
         /// The header columns depend on BMS_typeName. A model not listed here gets an empty header
@@ -111,7 +113,10 @@ namespace CSP_Monitor2
             SaveDataLineToCSV(dataLine, fullPath);
         }
 
-        public static void CreateRecordDataCSV(string fullPath)
+        /// <summary>
+        /// Writes the record header and gives it back.
+        /// </summary>
+        public static string CreateRecordDataCSV(string fullPath)
         {
             FileInfo fi = new FileInfo(fullPath);
             if (!fi.Directory.Exists)
@@ -302,6 +307,7 @@ namespace CSP_Monitor2
                 }
                 SaveDataLineToCSV(dataLine, fullPath);
             }
+            return dataLine;
         }
 
         public static void CreateOldAlarmCSV(string fullPath)
@@ -341,16 +347,24 @@ namespace CSP_Monitor2
             }
             catch (Exception myEx)
             {
-                // On a write failure, such as the file being locked by a spreadsheet, a new file
-                // name is formed with a growing suffix, e.g. "name-20240101" + "1" + ".csv". A
-                // fresh header is then written there. The data line that failed is not written
-                // again.
-                errori++;
-                GloableValue.DataFileName = 
-                GloableValue.savedDataFilePath + "\\Data\\" + GloableValue.tempDataFileName + "-" + DateTime.Now.ToString("yyyyMMdd") + Convert.ToString(errori) + ".csv";
-                // This recurses through SaveDataLineToCSV. If the new file also fails, errori
-                // grows and a new name is tried each time, until a write succeeds.
-                CreateRecordDataCSV(GloableValue.DataFileName);
+                // On a write failure of the data file, such as the file being locked by a
+                // spreadsheet, a new file name is formed with a growing suffix, e.g.
+                // "name-20240101" + "1" + ".csv". A fresh header is then written there, and then
+                // the line that failed, unless that line was the header. If the new file also
+                // fails, or another file failed, the error goes to the caller.
+                if (fullPath != GloableValue.DataFileName || renaming) throw;
+                renaming = true;
+                try
+                {
+                    errori++;
+                    GloableValue.DataFileName =
+                    GloableValue.savedDataFilePath + "\\Data\\" + GloableValue.tempDataFileName + "-" + DateTime.Now.ToString("yyyyMMdd") + Convert.ToString(errori) + ".csv";
+                    if (CreateRecordDataCSV(GloableValue.DataFileName) != dataLine) SaveDataLineToCSV(dataLine, GloableValue.DataFileName);
+                }
+                finally
+                {
+                    renaming = false;
+                }
             }
             finally
             {
@@ -406,7 +420,8 @@ namespace CSP_Monitor2
             }
             catch (Exception myEx)
             {
-
+                // The caller is told, so a table that was not written is not reported as saved.
+                throw;
             }
             finally
             {

@@ -25,16 +25,15 @@ namespace CSP_Monitor2
                     // With no resolver, a DOCTYPE or entity in the file cannot make the load fetch
                     // external resources.
                     _xml.XmlResolver = null;
-                    // Load runs before the try block. A malformed XML file throws out of this
-                    // method to the caller instead of showing the "XML Data Error" message and
-                    // returning 0.
-                    _xml.Load(_getTemp1);
                     // dex is the 0-based position of the child element currently being read. It
                     // picks which range array the values go into, so the meaning of each entry
                     // comes only from its order in the file, not from its name.
                     int dex = 0;
                     try
                     {
+                        // A malformed XML file lands in the catch below, which shows the "XML Data
+                        // Error" message with dex 0 and returns 0.
+                        _xml.Load(_getTemp1);
                         // The root element must be named paraGroup. If it is absent,
                         // SelectSingleNode returns null and the ChildNodes access throws. The
                         // catch below handles that with dex still 0.

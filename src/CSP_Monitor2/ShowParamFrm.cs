@@ -470,11 +470,10 @@ namespace CSP_Monitor2
                 XmlDocument xmlDoc = new XmlDocument();
                 // With no resolver, external DTDs and entities are not fetched while loading.
                 xmlDoc.XmlResolver = null;
-                // Load sits outside the try, so a malformed file throws out of this method instead
-                // of returning 0 with the format message.
-                xmlDoc.Load(xml_FilePath);
                 try
                 {
+                    // A malformed file lands in the catch below: the format message, and 0.
+                    xmlDoc.Load(xml_FilePath);
                     // SelectSingleNode returns null when the root is not "paraGroup"; the
                     // resulting NullReferenceException lands in the catch below and shows the
                     // format message, so a wrong root never clears the tables.
@@ -536,13 +535,12 @@ namespace CSP_Monitor2
                 xml_FilePath = dialog.FileName;
                 XmlDocument xmlDoc = new XmlDocument();
                 xmlDoc.XmlResolver = null;
-                // Load is outside both try blocks below, so a file that is not well-formed XML
-                // throws out of the click handler.
-                xmlDoc.Load(xml_FilePath);
                 if (GloableValue.BMS_typeName == "BWP-JZBJ")
                 {
                     try
                     {
+                        // A file that is not well-formed XML gets the format message below.
+                        xmlDoc.Load(xml_FilePath);
                         XmlNodeList nodeList = xmlDoc.SelectSingleNode("paraGroup").ChildNodes;//获取paraGroup节点的所有子节点
                         dataGridView1.Rows.Clear();
                         dataGridView2.Rows.Clear();
@@ -572,6 +570,8 @@ namespace CSP_Monitor2
                                     dataGridView2.Rows[rownum].Cells[2].Value = "On";
                                 else
                                     dataGridView2.Rows[rownum].Cells[2].Value = "Off";
+                                // The third child is the saved function (FUN), or Unit when none was set.
+                                dataGridView2.Rows[rownum].Cells[3].Value = xe.ChildNodes.Item(2)?.InnerText;
                             }
                             // A separate if, not else if, but the names above are exclusive, so
                             // only a param_can element reaches it. Its first child text is the CAN
@@ -591,6 +591,7 @@ namespace CSP_Monitor2
                 {
                     try
                     {
+                        xmlDoc.Load(xml_FilePath);
                         XmlNodeList nodeList = xmlDoc.SelectSingleNode("paraGroup").ChildNodes;//获取paraGroup节点的所有子节点
                         dataGridView1.Rows.Clear();
                         dataGridView2.Rows.Clear();

@@ -115,8 +115,24 @@ namespace EvteBex_BMS
                 GloableValue.savedDataFilePath = Environment.CurrentDirectory;
                 GloableValue.tempDataFileName = GloableValue.BMS_typeName;
                 GloableValue.DataFileName = GloableValue.savedDataFilePath + "\\Data\\" + GloableValue.tempDataFileName + "-" + DateTime.Now.ToString("yyyyMMdd") + ".csv";
-                CsvStreamWriter.CreateRecordDataCSV(GloableValue.DataFileName);
+                try
+                {
+                    CsvStreamWriter.CreateRecordDataCSV(GloableValue.DataFileName);
+                }
+                catch (Exception ex)
+                {
+                    StopSaving(ex);
+                }
             }
+        }
+
+        /// <summary>
+        /// 数据文件写不进：停止保存数据并提示
+        /// </summary>
+        private void StopSaving(Exception ex)
+        {
+            checkBox1.Checked = false;
+            MessageBox.Show((mark == 1 ? "Failed to save data: " : "保存数据失败：") + ex.Message);
         }
 
         /// <summary>
@@ -157,16 +173,31 @@ namespace EvteBex_BMS
                 string data = BmsFrame.Data(reply);
                 if (reply[2] == 0x03 || reply[2] == 0x04)
                 {
-                    CsvStreamWriter.SaveDataLineToCSV(data, GloableValue.DataFileName);
+                    try
+                    {
+                        CsvStreamWriter.SaveDataLineToCSV(data, GloableValue.DataFileName);
+                    }
+                    catch (Exception ex)
+                    {
+                        StopSaving(ex);
+                    }
                 }
                 else if (reply[2] == listCmd && data == "")
                 {
                     // 空应答：记录读完，写入文件
                     string path = GloableValue.savedDataFilePath + "\\Data\\" + (listCmd == 0x05 ? "OldData-" : "OldAlarm-") + DateTime.Now.ToString("yyyyMMddHHmmss") + ".csv";
-                    if (listCmd == 0x05) CsvStreamWriter.CreateOldDataCSV(path); else CsvStreamWriter.CreateOldAlarmCSV(path);
-                    CsvStreamWriter.SaveDataTableToCSV(listTable, path);
+                    string message = (mark == 1 ? "Saved to " : "已保存到 ") + path;
+                    try
+                    {
+                        if (listCmd == 0x05) CsvStreamWriter.CreateOldDataCSV(path); else CsvStreamWriter.CreateOldAlarmCSV(path);
+                        CsvStreamWriter.SaveDataTableToCSV(listTable, path);
+                    }
+                    catch (Exception ex)
+                    {
+                        message = (mark == 1 ? "Failed to save: " : "保存失败：") + ex.Message;
+                    }
                     listCmd = 0;
-                    MessageBox.Show((mark == 1 ? "Saved to " : "已保存到 ") + path);
+                    MessageBox.Show(message);
                 }
                 else if (reply[2] == listCmd)
                 {

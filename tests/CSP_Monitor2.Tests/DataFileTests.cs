@@ -62,18 +62,35 @@ namespace CSP_Monitor2.Tests
         }
 
         [Fact]
-        public void DataFileHeldOpen_SendsTheLineToTheNextNumberedFileWithAHeader()
+        public void Recording_DataFileHeldOpen_MovesTheLineToANumberedFile_AndStopsWhenThatFailsToo()
         {
-            GloableValue.BMS_typeName = "BWBM-601";
-            GloableValue.savedDataFilePath = Folder;
-            GloableValue.tempDataFileName = "BWBM-601";
-            string held = Path.Combine(Folder, "held.csv");
-            using (new FileStream(held, FileMode.Create, FileAccess.Write, FileShare.None))
+            OpenPort("BWBM-601");
+            CheckBox save = Get<CheckBox>(Main, "checkBox1");
+            save.Checked = true;
+            string first = GloableValue.DataFileName;
+            string line = "2026-12-13 10:00:00,1,2,0.5,50,40,12,0,3500,3501,2,25,26,0,1001";
+            Click(Main, "timer1_Tick");
+            Bms.Read();
+            Reply(0x03, line);
+            using (new FileStream(first, FileMode.Open, FileAccess.Read, FileShare.None))
             {
-                CsvStreamWriter.SaveDataLineToCSV("line", held);
+                Click(Main, "timer1_Tick");
             }
-            Assert.StartsWith(Folder + "\\Data\\BWBM-601-" + DateTime.Now.ToString("yyyyMMdd"), GloableValue.DataFileName);
-            Assert.Equal(new[] { ChineseHeader }, File.ReadAllLines(GloableValue.DataFileName));
+            string moved = GloableValue.DataFileName;
+            Assert.Equal(new[] { ChineseHeader, line }, File.ReadAllLines(moved));
+            Assert.Equal(new[] { ChineseHeader }, File.ReadAllLines(first));
+            // The numbered file and the next one held too: recording stops and says so.
+            int number = int.Parse(moved.Substring(first.Length - 4, moved.Length - first.Length));
+            Bms.Read();
+            Reply(0x03, line);
+            using (new FileStream(moved, FileMode.Open, FileAccess.Read, FileShare.None))
+            using (new FileStream(first.Replace(".csv", number + 1 + ".csv"), FileMode.Create, FileAccess.Write, FileShare.None))
+            {
+                Click(Main, "timer1_Tick");
+            }
+            Assert.False(save.Checked);
+            Assert.StartsWith("保存数据失败：", Boxes.Single());
+            Assert.Equal(new[] { ChineseHeader, line }, File.ReadAllLines(moved));
         }
 
         [Theory]
@@ -130,6 +147,22 @@ namespace CSP_Monitor2.Tests
         }
 
         [Fact]
+        public void Alarms_FileHeldOpen_AreReportedAsNotSaved()
+        {
+            OpenPort("BWBM-601");
+            Call(Main, "button3_Click", Get<Button>(Main, "button4"), EventArgs.Empty);
+            Click(Main, "timer1_Tick");
+            Bms.Read();
+            Reply(0x06, "");
+            Directory.CreateDirectory(Path.Combine(Folder, "Data"));
+            FileStream[] held = Enumerable.Range(0, 3).Select(s => new FileStream(Path.Combine(Folder, "Data", "OldAlarm-" + DateTime.Now.AddSeconds(s).ToString("yyyyMMddHHmmss") + ".csv"), FileMode.Create, FileAccess.Write, FileShare.None)).ToArray();
+            Click(Main, "timer1_Tick");
+            foreach (FileStream file in held) file.Dispose();
+            Assert.StartsWith("保存失败：", Boxes.Single());
+            Assert.Equal(3, Directory.GetFiles(Path.Combine(Folder, "Data")).Length);
+        }
+
+        [Fact]
         public void RecordTable_FieldWithACommaOrAQuote_IsQuoted()
         {
             DataTable table = new DataTable();
@@ -140,6 +173,11 @@ namespace CSP_Monitor2.Tests
             string path = Path.Combine(Folder, "table.csv");
             CsvStreamWriter.SaveDataTableToCSV(table, path);
             Assert.Equal(new[] { "\"Overvoltage,1\",\"say \"\"hi\"\"\",plain" }, File.ReadAllLines(path));
+            // A file held open by another program is not written, and the caller is told.
+            using (new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.None))
+            {
+                Assert.ThrowsAny<IOException>(() => CsvStreamWriter.SaveDataTableToCSV(table, path));
+            }
         }
     }
 }

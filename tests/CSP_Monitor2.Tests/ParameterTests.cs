@@ -48,6 +48,27 @@ namespace CSP_Monitor2.Tests
             Assert.Contains("参数文件不存在", Boxes);
             Assert.Equal(0, window.dataGridView1.Rows.Count);
             Assert.Equal(0, window.dataGridView2.Rows.Count);
+            // A parameter file that is not well-formed XML gets the format message.
+            GloableValue.BMS_typeName = "BWBM-601";
+            File.WriteAllText(Path.Combine(Folder, "dormera_param.xml"), "<paraGroup>");
+            Assert.Equal(0, Call(window, "openXML"));
+            Assert.Equal(new[] { "参数文件不存在", "XML格式不对！" }, Boxes);
+        }
+
+        [Fact]
+        public void SaveThenOpen_JzbjKeepsTheFunctionColumn_AndAMalformedFileGetsTheFormatMessage()
+        {
+            ShowParamFrm window = OpenParameterWindow("BWP-JZBJ");
+            Assert.Equal(1, Call(window, "openXML"));
+            window.dataGridView2.Rows[1].Cells[3].Value = "报警";
+            DialogFile = Path.Combine(Folder, "saved.xml");
+            Click(window, "button3_Click");
+            Click(window, "button2_Click");
+            Assert.Equal("报警", window.dataGridView2.Rows[1].Cells[3].Value);
+            DialogFile = Path.Combine(Folder, "bad.xml");
+            File.WriteAllText(DialogFile, "<paraGroup><parameter>");
+            Click(window, "button2_Click");
+            Assert.Equal(new[] { "Done！！", "XML格式不对！" }, Boxes);
         }
 
         /// <summary>

@@ -80,6 +80,10 @@ namespace CSP_Monitor2.Tests
         protected readonly string Folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "bms-" + Guid.NewGuid().ToString("N"));
         protected readonly Pty Bms = new Pty();
         protected readonly List<string> Boxes = new List<string>();
+        /// <summary>
+        /// The file that an open or save dialog takes when it shows.
+        /// </summary>
+        protected string DialogFile;
         protected readonly MainScreen Main;
         readonly System.Windows.Forms.Timer closer = new System.Windows.Forms.Timer { Interval = 50 };
 
@@ -100,6 +104,12 @@ namespace CSP_Monitor2.Tests
                 {
                     Boxes.Add(Get<string>(box, "msgbox_text"));
                     box.Close();
+                }
+                foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "DialogForm").ToList())
+                {
+                    FileDialog owner = Get<FileDialog>(dialog, "owner");
+                    ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner)).Text = DialogFile;
+                    ((Button)typeof(FileDialog).GetField("openSaveButton", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner)).PerformClick();
                 }
             };
             closer.Start();
