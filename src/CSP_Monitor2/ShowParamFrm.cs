@@ -699,6 +699,11 @@ namespace CSP_Monitor2
                 {
                     data += "On".Equals(dataGridView2.Rows[k].Cells[2].Value) ? "1" : "0";
                 }
+                if (!C_ComPort.IsOpenCom)
+                {
+                    MessageBox.Show(MainScreen.mark == 1 ? "Please open the port first！" : "请先打开串口！");
+                    return;
+                }
                 BmsFrame.Send(0x02, data);
                 MessageBox.Show(MainScreen.mark == 1 ? "Download done！" : "下载完成！");
             }

@@ -102,14 +102,17 @@ namespace ComTest
             {
                         try
                         {
-                            // A handler is added on every call. Call OpenCom only once per
-                            // SerialPort, or each frame will be handled several times.
+                            // A handler is added on every call and taken off again when the
+                            // open fails. Call OpenCom only once per open SerialPort, or each
+                            // frame will be handled several times.
                             // InitComPort() makes a new port, which starts with no handlers.
                             aSerialPor.DataReceived += new SerialDataReceivedEventHandler(aSerialPor_DataReceived);
                             aSerialPor.Open();
                         }
                         catch (Exception myEx)
                         {
+                            aSerialPor.DataReceived -= new SerialDataReceivedEventHandler(aSerialPor_DataReceived);
+                            aErrMsg = myEx.Message;
                             return false;
                         }
                     return true;
@@ -126,10 +129,13 @@ namespace ComTest
             {
                 if (aSerialPor != null)
                 {
-                    // Discard throws if the port is not open. The empty catch then skips
-                    // Close/Dispose and leaves aSerialPor non-null. The method still returns true.
-                    aSerialPor.DiscardInBuffer();
-                    aSerialPor.DiscardOutBuffer();
+                    // Discard throws if the port is not open, so a port that never opened is
+                    // only closed and disposed.
+                    if (aSerialPor.IsOpen)
+                    {
+                        aSerialPor.DiscardInBuffer();
+                        aSerialPor.DiscardOutBuffer();
+                    }
                     aSerialPor.Close();
                     aSerialPor.Dispose();
                     aSerialPor = null;
@@ -137,7 +143,7 @@ namespace ComTest
             }
             catch (Exception myEx)
             {
-
+                return false;
             }
             return true;
         }
@@ -150,16 +156,17 @@ namespace ComTest
         /// <param name="count">发送数量</param>
         public static void ComSend(byte[] msg, int offset, int count)
         {
-            // These checks only record ErrMsg and do not return. A null port still gets through to
-            // the calls below.
+            // Without an open port nothing is sent; ErrMsg tells why.
             if (aSerialPor == null)
             {
                 aErrMsg = "未初始化COM对象";
+                return;
             }
 
             if (!aSerialPor.IsOpen)
             {
                 aErrMsg = "未打开的COM对象";
+                return;
             }
 
             // Both buffers are cleared and iBytes is set to null before writing. Bytes left from
@@ -262,13 +269,16 @@ namespace ComTest
                 }
             }
 
-            if (aSerialPor.IsOpen)
+            // The port is taken once: the UI may close it, and set aSerialPor to null, while the
+            // handler waits above.
+            SerialPort port = aSerialPor;
+            if (port != null && port.IsOpen)
             {
                 Application.DoEvents();
                 // Reads whatever has arrived by now. A frame still being sent is cut short and
                 // fails the checks below.
-                byte[] iBytes_temp = new byte[aSerialPor.BytesToRead];
-                aSerialPor.Read(iBytes_temp, 0, iBytes_temp.Length);
+                byte[] iBytes_temp = new byte[port.BytesToRead];
+                port.Read(iBytes_temp, 0, iBytes_temp.Length);
                 if (CSP_Monitor2.GloableValue.BMS_typeName == "BWP-JZBJ")
                 {
                     // A BWP-JZBJ frame is accepted only if it is longer than 4 bytes, starts with

@@ -91,6 +91,10 @@ namespace CSP_Monitor2.Tests
             Assert.Equal(BmsFrame.Build(0x02, string.Join(",", Column(window.dataGridView1)) + ";1101"), Bms.Read());
             Assert.StartsWith("13,4,2,12,5,1000,", string.Join(",", Column(window.dataGridView1)));
             Assert.Equal(new[] { "下载完成！" }, Boxes);
+            // With the port closed since, nothing is sent and the message says so.
+            Click(Main, "button1_Click");
+            Click(window, "button4_Click");
+            Assert.Equal(new[] { "下载完成！", "请先打开串口！" }, Boxes);
         }
 
         [Fact]

@@ -15,6 +15,12 @@ namespace CSP_Monitor2.Tests
             byte[] bytes = { 0x7E, 0x00, 0x03, 0x05, 0x0D, 0x0A, 0x41 };
             C_ComPort.ComSend(bytes, 0, bytes.Length);
             Assert.Equal(bytes, Bms.Read());
+            // Once the port is closed, a send and a late receive event do nothing.
+            Click(Main, "button1_Click");
+            C_ComPort.ComSend(bytes, 0, bytes.Length);
+            Assert.Equal("未初始化COM对象", C_ComPort.ErrMsg);
+            Receive(bytes);
+            Assert.Null(C_ComPort.iBytes);
         }
 
         /// <summary>
