@@ -21,6 +21,8 @@ namespace RenteTro
         private static void Myexport(object args)
         {
             Exportinfo data = (Exportinfo)args;
+            // EXCEL processes that run before the export are the user's own and are left alone.
+            int[] running = Array.ConvertAll(System.Diagnostics.Process.GetProcessesByName("EXCEL"), p => p.Id);
             Excel.Application excel = (Excel.Application)Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("00024500-0000-0000-C000-000000000046")));
             excel.UserControl = false;
             Excel.Workbook xBook = excel.Workbooks.Add(System.Reflection.Missing.Value);
@@ -70,12 +72,21 @@ namespace RenteTro
             }
             finally
             {
-                ((Excel._Workbook)excel.ActiveWorkbook).SaveCopyAs(data.Topath);
+                try
+                {
+                    ((Excel._Workbook)excel.ActiveWorkbook).SaveCopyAs(data.Topath);
+                }
+                catch (Exception err)
+                {
+                    // A path that cannot be written is shown like a failed export; Quit still runs.
+                    MessageBox.Show("导出数据失败。" + "\r\n异常:" + err.Message, "提示", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                }
                 // SaveCopyAs must run first, because it needs the active workbook.
                 excel.Quit();
                 GC.Collect();
+                // Only an EXCEL process started during the export, this export's own, is ended.
                 foreach (System.Diagnostics.Process p in System.Diagnostics.Process.GetProcesses())
-                    if (p.ProcessName == "EXCEL") { p.Kill(); break; }
+                    if (p.ProcessName == "EXCEL" && Array.IndexOf(running, p.Id) < 0) { p.Kill(); break; }
             }
         }
     }
