@@ -73,7 +73,8 @@ namespace CSP_Monitor2.Tests
 
     /// <summary>
     /// Each test: a folder of its own holding the parameter files, the main screen, a line to it,
-    /// and the message boxes that the program shows closed and kept.
+    /// the message boxes that the program shows closed and kept, and its file dialogs given
+    /// DialogFile.
     /// </summary>
     public abstract class ProgramTest : IDisposable
     {
