@@ -14,7 +14,7 @@ static class SerialPump
     static void Main()
     {
         Assembly program = Assembly.LoadFrom("CSP_Monitor2.exe");
-        FieldInfo portField = program.GetType("ComTest.C_ComPort").GetField("aSerialPor", BindingFlags.NonPublic | BindingFlags.Static);
+        FieldInfo portField = program.GetType("ComTest.C_ComPort").GetField("aSerialPort", BindingFlags.NonPublic | BindingFlags.Static);
         MethodInfo raise = typeof(SerialPort).GetMethod("OnDataReceived", BindingFlags.NonPublic | BindingFlags.Instance, null, new Type[] { typeof(SerialDataReceivedEventArgs) }, null);
         object[] received = { Activator.CreateInstance(typeof(SerialDataReceivedEventArgs), BindingFlags.NonPublic | BindingFlags.Instance, null, new object[] { SerialData.Chars }, null) };
         Thread pump = new Thread(() =>

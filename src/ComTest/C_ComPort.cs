@@ -11,7 +11,7 @@ namespace ComTest
     /// </summary>
     public static class C_ComPort
     {
-        private static SerialPort aSerialPor = null;
+        private static SerialPort aSerialPort = null;
         private static string aErrMsg = "";
         private static ComPortInfo aComInfo;
         public static int OneGroupSum = 16;
@@ -28,13 +28,13 @@ namespace ComTest
         {
             get
             {
-                if (aSerialPor == null)
+                if (aSerialPort == null)
                 {
                     return false;
                 }
                 else
                 {
-                    return aSerialPor.IsOpen;
+                    return aSerialPort.IsOpen;
                 }
             }
         }
@@ -57,12 +57,12 @@ namespace ComTest
         public static void InitComPort(ComPortInfo ComSet)
         {
             aComInfo = ComSet;
-            aSerialPor = new SerialPort();
-            aSerialPor.BaudRate = ComSet.PortBaudRate;
-            aSerialPor.DataBits = 8;
-            aSerialPor.StopBits = StopBits.One;
-            aSerialPor.Parity = Parity.None;
-            aSerialPor.PortName = ComSet.PortName;
+            aSerialPort = new SerialPort();
+            aSerialPort.BaudRate = ComSet.PortBaudRate;
+            aSerialPort.DataBits = 8;
+            aSerialPort.StopBits = StopBits.One;
+            aSerialPort.Parity = Parity.None;
+            aSerialPort.PortName = ComSet.PortName;
         }
 
         /// <summary>
@@ -72,19 +72,19 @@ namespace ComTest
         {
             // Closing and disposing the previous port first stops two SerialPort objects from
             // holding the same COM name.
-            if (aSerialPor != null)
+            if (aSerialPort != null)
             {
-                ColseCom();
+                CloseCom();
             }
 
-            aSerialPor = new SerialPort();
-            aSerialPor.BaudRate = aComInfo.PortBaudRate;
-            aSerialPor.DataBits = 8;
-            aSerialPor.StopBits = StopBits.One;
-            aSerialPor.Parity = Parity.None;
-            aSerialPor.ReadTimeout = 200;
-            aSerialPor.WriteTimeout = 200;
-            aSerialPor.PortName = aComInfo.PortName;
+            aSerialPort = new SerialPort();
+            aSerialPort.BaudRate = aComInfo.PortBaudRate;
+            aSerialPort.DataBits = 8;
+            aSerialPort.StopBits = StopBits.One;
+            aSerialPort.Parity = Parity.None;
+            aSerialPort.ReadTimeout = 200;
+            aSerialPort.WriteTimeout = 200;
+            aSerialPort.PortName = aComInfo.PortName;
         }
 
         /// <summary>
@@ -93,7 +93,7 @@ namespace ComTest
         /// <returns>操作是否成功</returns>
         public static bool OpenCom()
         {
-            if (aSerialPor == null)
+            if (aSerialPort == null)
             {
                 aErrMsg = "未初始化的COM对象！";
                 return false;
@@ -106,12 +106,12 @@ namespace ComTest
                             // open fails. Call OpenCom only once per open SerialPort, or each
                             // frame will be handled several times.
                             // InitComPort() makes a new port, which starts with no handlers.
-                            aSerialPor.DataReceived += new SerialDataReceivedEventHandler(aSerialPor_DataReceived);
-                            aSerialPor.Open();
+                            aSerialPort.DataReceived += new SerialDataReceivedEventHandler(aSerialPort_DataReceived);
+                            aSerialPort.Open();
                         }
                         catch (Exception myEx)
                         {
-                            aSerialPor.DataReceived -= new SerialDataReceivedEventHandler(aSerialPor_DataReceived);
+                            aSerialPort.DataReceived -= new SerialDataReceivedEventHandler(aSerialPort_DataReceived);
                             aErrMsg = myEx.Message;
                             return false;
                         }
@@ -123,25 +123,25 @@ namespace ComTest
         /// 关闭已经打开的COM口
         /// </summary>
         /// <returns>操作是否正确</returns>
-        public static bool ColseCom()
+        public static bool CloseCom()
         {
             try
             {
-                if (aSerialPor != null)
+                if (aSerialPort != null)
                 {
                     // Discard throws if the port is not open, so a port that never opened is
                     // only closed and disposed.
-                    if (aSerialPor.IsOpen)
+                    if (aSerialPort.IsOpen)
                     {
-                        aSerialPor.DiscardInBuffer();
-                        aSerialPor.DiscardOutBuffer();
+                        aSerialPort.DiscardInBuffer();
+                        aSerialPort.DiscardOutBuffer();
                     }
-                    aSerialPor.Close();
-                    aSerialPor.Dispose();
-                    aSerialPor = null;
+                    aSerialPort.Close();
+                    aSerialPort.Dispose();
+                    aSerialPort = null;
                 }
             }
-            catch (Exception myEx)
+            catch (Exception)
             {
                 return false;
             }
@@ -157,13 +157,13 @@ namespace ComTest
         public static void ComSend(byte[] msg, int offset, int count)
         {
             // Without an open port nothing is sent; ErrMsg tells why.
-            if (aSerialPor == null)
+            if (aSerialPort == null)
             {
                 aErrMsg = "未初始化COM对象";
                 return;
             }
 
-            if (!aSerialPor.IsOpen)
+            if (!aSerialPort.IsOpen)
             {
                 aErrMsg = "未打开的COM对象";
                 return;
@@ -172,12 +172,12 @@ namespace ComTest
             // Both buffers are cleared and iBytes is set to null before writing. Bytes left from
             // an earlier request cannot then pass as this reply, and a null iBytes means no valid
             // reply yet.
-            aSerialPor.DiscardOutBuffer();
-            aSerialPor.DiscardInBuffer();
+            aSerialPort.DiscardOutBuffer();
+            aSerialPort.DiscardInBuffer();
             iBytes = null;
             try
             {
-                aSerialPor.Write(msg, offset, count);
+                aSerialPort.Write(msg, offset, count);
             }
             catch (Exception e)
             {
@@ -191,21 +191,21 @@ namespace ComTest
         /// <returns>操作是否成功</returns>
         public static bool ClearDataBuffer()
         {
-            if (aSerialPor == null)
+            if (aSerialPort == null)
             {
                 return true;
             }
 
-            if (!aSerialPor.IsOpen)
+            if (!aSerialPort.IsOpen)
             {
                 return true;
             }
 
             try
             {
-                aSerialPor.DiscardInBuffer();
+                aSerialPort.DiscardInBuffer();
             }
-            catch (Exception myEx)
+            catch (Exception)
             {
                 return false;
             }
@@ -215,7 +215,7 @@ namespace ComTest
         /// <summary>
         /// 串口接受事件
         /// </summary>
-        private static void aSerialPor_DataReceived(object sender, SerialDataReceivedEventArgs e)
+        private static void aSerialPort_DataReceived(object sender, SerialDataReceivedEventArgs e)
         {
             // The wait before reading gives the unit time to finish sending its whole frame,
             // because the handler fires on the first bytes. BWP-JZBJ waits 450 ms after a time
@@ -269,9 +269,9 @@ namespace ComTest
                 }
             }
 
-            // The port is taken once: the UI may close it, and set aSerialPor to null, while the
+            // The port is taken once: the UI may close it, and set aSerialPort to null, while the
             // handler waits above.
-            SerialPort port = aSerialPor;
+            SerialPort port = aSerialPort;
             if (port != null && port.IsOpen)
             {
                 Application.DoEvents();
@@ -327,10 +327,10 @@ namespace ComTest
         public string PortName = CSP_Monitor2.GloableValue.commPortStr;
         public int PortBaudRate = 9600;
         /// <summary>
-        /// InoupSize, OutPutSize, DataBits, ComStopBits and ComParity are not read by C_ComPort,
+        /// InputSize, OutPutSize, DataBits, ComStopBits and ComParity are not read by C_ComPort,
         /// which sets 8 data bits, one stop bit and no parity itself.
         /// </summary>
-        public int InoupSize = 5120;
+        public int InputSize = 5120;
         public int OutPutSize = 1024;
         public int DataBits = 8;
         public StopBits ComStopBits = StopBits.One;

@@ -69,7 +69,7 @@ namespace EvteBex_BMS
         {
             if (C_ComPort.IsOpenCom)
             {
-                C_ComPort.ColseCom();
+                C_ComPort.CloseCom();
             }
             else
             {

@@ -136,7 +136,7 @@ namespace CSP_Monitor2.Tests
         protected void Receive(byte[] bytes)
         {
             Bms.Write(bytes);
-            typeof(C_ComPort).GetMethod("aSerialPor_DataReceived", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { null, null });
+            typeof(C_ComPort).GetMethod("aSerialPort_DataReceived", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { null, null });
         }
 
         protected void Reply(byte cmd, string data)
@@ -161,7 +161,7 @@ namespace CSP_Monitor2.Tests
 
         public void Dispose()
         {
-            C_ComPort.ColseCom();
+            C_ComPort.CloseCom();
             foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
             {
                 form.Close();
