@@ -442,7 +442,7 @@ namespace CSP_Monitor2
             MainScreen.systime = 1;
             // The read goes through a button on the main form; systime is set to 1 first, and the
             // timer is started afterwards to follow the reply.
-            MainScreen.formian.button24.PerformClick();
+            MainScreen.mainScreen.button24.PerformClick();
             timer1.Enabled = true;
         }
 

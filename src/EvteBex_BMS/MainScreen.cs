@@ -21,7 +21,6 @@ namespace EvteBex_BMS
         // 为真时参数管理显示材质选择
         public static bool cust_flag = false;
         public static MainScreen mainScreen;
-        public static MainScreen formian;
 
         // 上一次请求的命令，轮询时据此取应答
         private byte lastCmd = 0;
@@ -35,7 +34,6 @@ namespace EvteBex_BMS
         {
             InitializeComponent();
             mainScreen = this;
-            formian = this;
             comboBox1.Items.AddRange(SerialPort.GetPortNames());
             comboBox2.SelectedIndex = 0;
             if (mark == 1)

@@ -24,7 +24,6 @@ namespace CSP_Monitor2.Tests
             }
             MainScreen shown = MainScreen.mainScreen;
             Assert.True(shown.Visible);
-            Assert.Same(shown, MainScreen.formian);
             Assert.Equal("读取参数", shown.button24.Text);
             shown.Invoke(new Action(shown.Close));
             Assert.True(ui.Join(5000));
