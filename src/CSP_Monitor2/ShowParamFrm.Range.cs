@@ -11,32 +11,32 @@ namespace CSP_Monitor2
         /// <summary>
         /// 打开参数数据,从XML
         /// </summary>
-        /// <param name="fleName">文件名</param>
+        /// <param name="fileName">文件名</param>
         /// <returns>1成功，0失败</returns>
-        private int openParamRange(string fleName)
+        private int openParamRange(string fileName)
         {
             // The file name is given without extension and is resolved against the process's
             // current working directory, which may not be the folder the executable lives in.
-            String _getTemp1 = Environment.CurrentDirectory + "\\" + fleName + ".xml";
+            String filePath = Environment.CurrentDirectory + "\\" + fileName + ".xml";
            
-                if (File.Exists(_getTemp1) == true)
+                if (File.Exists(filePath))
                 {
                     XmlDocument _xml = new XmlDocument();
                     // With no resolver, a DOCTYPE or entity in the file cannot make the load fetch
                     // external resources.
                     _xml.XmlResolver = null;
-                    // dex is the 0-based position of the child element currently being read. It
+                    // position counts the child elements read so far, from 0. It
                     // picks which range array the values go into, so the meaning of each entry
                     // comes only from its order in the file, not from its name.
-                    int dex = 0;
+                    int position = 0;
                     try
                     {
                         // A malformed XML file lands in the catch below, which shows the "XML Data
-                        // Error" message with dex 0 and returns 0.
-                        _xml.Load(_getTemp1);
+                        // Error" message with position 0 and returns 0.
+                        _xml.Load(filePath);
                         // The root element must be named paraGroup. If it is absent,
                         // SelectSingleNode returns null and the ChildNodes access throws. The
-                        // catch below handles that with dex still 0.
+                        // catch below handles that with position still 0.
                         XmlNodeList nodeList = _xml.SelectSingleNode("paraGroup").ChildNodes;
                         foreach (XmlNode xn in nodeList)
                         {
@@ -53,7 +53,7 @@ namespace CSP_Monitor2
                             // does not allow stray characters such as a trailing comma inside a
                             // part.
                             string[] str = tempStr.Split(',');
-                            switch (dex)
+                            switch (position)
                             {
                                 // In cases 0 to 4 the bounds are parsed as Byte, so each must be
                                 // in 0..255. Each case writes index 0 as the low bound and index 1
@@ -212,82 +212,74 @@ namespace CSP_Monitor2
                                     // is evaluated with DataTable.Compute. For example,
                                     // "vCHPrt*nbCell" with vCHPrt = 4200 and nbCell = 13 becomes
                                     // "4200*13", which gives 54600.
-                                    String strTemp1 = str[0];
+                                    String expression = str[0];
                                     // The longer per-cell token is replaced before nbCell, and the
                                     // two names do not overlap, so the order of the two Replace
                                     // calls does not change the result. A token spelled any other
                                     // way stays in the text, and Compute then throws.
-                                    strTemp1 = strTemp1.Replace("vCHPrt", vCHPrt.ToString());
+                                    expression = expression.Replace("vCHPrt", vCHPrt.ToString());
                                     // ToString on the field values uses the current culture. A
                                     // decimal comma in a substituted value would break the
                                     // expression syntax.
-                                    strTemp1 = strTemp1.Replace("nbCell", nbCell.ToString());
-                                    string AArray = strTemp1;
+                                    expression = expression.Replace("nbCell", nbCell.ToString());
                                     // A new DataTable is used for each evaluation. Compute needs
                                     // no columns when the expression refers to none and the filter
                                     // is empty.
-                                    DataTable TT = new DataTable();
-                                    object SS = TT.Compute(AArray, "");
+                                    DataTable table = new DataTable();
+                                    object result = table.Compute(expression, "");
                                     // Compute returns an object whose type depends on the
                                     // expression, such as Int32, Double or Decimal. Converting it
                                     // through ToString and double.Parse makes every result a
                                     // double.
-                                    vVHPrtArr[0] = double.Parse(SS.ToString());
-                                    strTemp1 = str[1];
-                                    strTemp1 = strTemp1.Replace("vCHPrt", vCHPrt.ToString());
-                                    strTemp1 = strTemp1.Replace("nbCell", nbCell.ToString());
-                                    AArray = strTemp1;
-                                    TT = new DataTable();
-                                    SS = TT.Compute(AArray, "");
-                                    vVHPrtArr[1] = double.Parse(SS.ToString());
+                                    vVHPrtArr[0] = double.Parse(result.ToString());
+                                    expression = str[1];
+                                    expression = expression.Replace("vCHPrt", vCHPrt.ToString());
+                                    expression = expression.Replace("nbCell", nbCell.ToString());
+                                    table = new DataTable();
+                                    result = table.Compute(expression, "");
+                                    vVHPrtArr[1] = double.Parse(result.ToString());
                                     break;
                                 case 32:
-                                    strTemp1 = str[0];
-                                    strTemp1 = strTemp1.Replace("vCHRls", vCHRls.ToString());
-                                    strTemp1 = strTemp1.Replace("nbCell", nbCell.ToString());
-                                    AArray = strTemp1;
-                                    TT = new DataTable();
-                                    SS = TT.Compute(AArray, "");
-                                    vVHRlsArr[0] = double.Parse(SS.ToString());
-                                    strTemp1 = str[1];
-                                    strTemp1 = strTemp1.Replace("vCHRls", vCHRls.ToString());
-                                    strTemp1 = strTemp1.Replace("nbCell", nbCell.ToString());
-                                    AArray = strTemp1;
-                                    TT = new DataTable();
-                                    SS = TT.Compute(AArray, "");
-                                    vVHRlsArr[1] = double.Parse(SS.ToString());
+                                    expression = str[0];
+                                    expression = expression.Replace("vCHRls", vCHRls.ToString());
+                                    expression = expression.Replace("nbCell", nbCell.ToString());
+                                    table = new DataTable();
+                                    result = table.Compute(expression, "");
+                                    vVHRlsArr[0] = double.Parse(result.ToString());
+                                    expression = str[1];
+                                    expression = expression.Replace("vCHRls", vCHRls.ToString());
+                                    expression = expression.Replace("nbCell", nbCell.ToString());
+                                    table = new DataTable();
+                                    result = table.Compute(expression, "");
+                                    vVHRlsArr[1] = double.Parse(result.ToString());
                                     break;
                                 case 33:
-                                    strTemp1 = str[0];
-                                    strTemp1 = strTemp1.Replace("vCLPrt", vCLPrt.ToString());
-                                    strTemp1 = strTemp1.Replace("nbCell", nbCell.ToString());
-                                    AArray = strTemp1;
-                                    TT = new DataTable();
-                                    SS = TT.Compute(AArray, "");
-                                    vVLPrtArr[0] = double.Parse(SS.ToString());
-                                    strTemp1 = str[1];
-                                    strTemp1 = strTemp1.Replace("vCLPrt", vCLPrt.ToString());
-                                    strTemp1 = strTemp1.Replace("nbCell", nbCell.ToString());
-                                    AArray = strTemp1;
-                                    TT = new DataTable();
-                                    SS = TT.Compute(AArray, "");
-                                    vVLPrtArr[1] = double.Parse(SS.ToString());
+                                    expression = str[0];
+                                    expression = expression.Replace("vCLPrt", vCLPrt.ToString());
+                                    expression = expression.Replace("nbCell", nbCell.ToString());
+                                    table = new DataTable();
+                                    result = table.Compute(expression, "");
+                                    vVLPrtArr[0] = double.Parse(result.ToString());
+                                    expression = str[1];
+                                    expression = expression.Replace("vCLPrt", vCLPrt.ToString());
+                                    expression = expression.Replace("nbCell", nbCell.ToString());
+                                    table = new DataTable();
+                                    result = table.Compute(expression, "");
+                                    vVLPrtArr[1] = double.Parse(result.ToString());
                                     break;
                                 case 34:
-                                    strTemp1 = str[0];
-                                    strTemp1 = strTemp1.Replace("vCLRls", vCLRls.ToString());
-                                    strTemp1 = strTemp1.Replace("nbCell", nbCell.ToString());
-                                    AArray = strTemp1;
-                                    TT = new DataTable();
-                                    SS = TT.Compute(AArray, "");
-                                    vVLRlsArr[0] = double.Parse(SS.ToString());
-                                    strTemp1 = str[1];
-                                    strTemp1 = strTemp1.Replace("vCLRls", vCLRls.ToString());
-                                    strTemp1 = strTemp1.Replace("nbCell", nbCell.ToString());
-                                    AArray = strTemp1;
-                                    TT = new DataTable();
-                                    SS = TT.Compute(AArray, "");
-                                    vVLRlsArr[1] = double.Parse(SS.ToString());
+                                    expression = str[0];
+                                    expression = expression.Replace("vCLRls", vCLRls.ToString());
+                                    expression = expression.Replace("nbCell", nbCell.ToString());
+                                    table = new DataTable();
+                                    result = table.Compute(expression, "");
+                                    vVLRlsArr[0] = double.Parse(result.ToString());
+                                    expression = str[1];
+                                    expression = expression.Replace("vCLRls", vCLRls.ToString());
+                                    expression = expression.Replace("nbCell", nbCell.ToString());
+                                    table = new DataTable();
+                                    result = table.Compute(expression, "");
+                                    vVLRlsArr[1] = double.Parse(result.ToString());
                                     break;
                                 case 35:
                                     // The per-cell voltage bounds in cases 35 to 42 are ushort, so
@@ -348,9 +340,9 @@ namespace CSP_Monitor2
                                 default:
                                     break;
                             }
-                            // dex advances only after an entry is fully stored. When a parse
+                            // position advances only after an entry is fully stored. When a parse
                             // fails, the message shows the position of the failing entry.
-                            dex++;
+                            position++;
                         }
                     }
                     catch
@@ -361,11 +353,11 @@ namespace CSP_Monitor2
                         {
                             // The number shown before the text is the 0-based entry position where
                             // reading stopped.
-                            MessageBox.Show(dex + "XML Data Error！");
+                            MessageBox.Show(position + "XML Data Error！");
                         }
                         else
                         {
-                            MessageBox.Show(dex + "XML参数不对！");
+                            MessageBox.Show(position + "XML参数不对！");
                         }
                         // The ranges read before the failing entry stay in their arrays. Later
                         // arrays keep whatever they held before the call, so a return of 0 means
@@ -1002,11 +994,11 @@ namespace CSP_Monitor2
                          // Decimal.Round with two arguments uses banker's rounding. A value
                          // exactly halfway goes to the even digit, so 2.125 becomes 2.12 and 2.135
                          // becomes 2.14.
-                         Decimal yy = Decimal.Round(Decimal.Parse(tempStr.ToString()), 2);
+                         Decimal rounded = Decimal.Round(Decimal.Parse(tempStr), 2);
                          // The rounded value is written back as a string. Once a cell is rounded,
                          // later ticks parse and write the same text again, but the write still
                          // raises the grid's value-changed handling on each tick.
-                         dataGridView1.Rows[39].Cells[2].Value = yy.ToString();
+                         dataGridView1.Rows[39].Cells[2].Value = rounded.ToString();
                      }
                      catch
                      { }
@@ -1014,8 +1006,8 @@ namespace CSP_Monitor2
               try
                {
                    tempStr = dataGridView1.Rows[40].Cells[2].Value.ToString();
-                   Decimal yy = Decimal.Round(Decimal.Parse(tempStr.ToString()), 2);
-                   dataGridView1.Rows[40].Cells[2].Value = yy.ToString();
+                   Decimal rounded = Decimal.Round(Decimal.Parse(tempStr), 2);
+                   dataGridView1.Rows[40].Cells[2].Value = rounded.ToString();
                }
                catch
                { }
@@ -1023,8 +1015,8 @@ namespace CSP_Monitor2
                try
                {
                    tempStr = dataGridView1.Rows[41].Cells[2].Value.ToString();
-                   Decimal yy = Decimal.Round(Decimal.Parse(tempStr.ToString()), 2);
-                   dataGridView1.Rows[41].Cells[2].Value = yy.ToString();
+                   Decimal rounded = Decimal.Round(Decimal.Parse(tempStr), 2);
+                   dataGridView1.Rows[41].Cells[2].Value = rounded.ToString();
                }
                catch
                { }
@@ -1032,8 +1024,8 @@ namespace CSP_Monitor2
                try
                {
                    tempStr = dataGridView1.Rows[42].Cells[2].Value.ToString();
-                   Decimal yy = Decimal.Round(Decimal.Parse(tempStr.ToString()), 2);
-                   dataGridView1.Rows[42].Cells[2].Value = yy.ToString();
+                   Decimal rounded = Decimal.Round(Decimal.Parse(tempStr), 2);
+                   dataGridView1.Rows[42].Cells[2].Value = rounded.ToString();
                }
                catch
                { }
@@ -1045,24 +1037,24 @@ namespace CSP_Monitor2
                  try
                   {
                       tempStr = dataGridView1.Rows[37].Cells[2].Value.ToString();
-                      Decimal yy = Decimal.Round(Decimal.Parse(tempStr.ToString()), 2);
-                      dataGridView1.Rows[37].Cells[2].Value = yy.ToString();
+                      Decimal rounded = Decimal.Round(Decimal.Parse(tempStr), 2);
+                      dataGridView1.Rows[37].Cells[2].Value = rounded.ToString();
                   }
                   catch
                   { }
                    try
                   {
                       tempStr = dataGridView1.Rows[38].Cells[2].Value.ToString();
-                      Decimal yy = Decimal.Round(Decimal.Parse(tempStr.ToString()), 2);
-                      dataGridView1.Rows[38].Cells[2].Value = yy.ToString();
+                      Decimal rounded = Decimal.Round(Decimal.Parse(tempStr), 2);
+                      dataGridView1.Rows[38].Cells[2].Value = rounded.ToString();
                   }
                   catch
                   { }
                   try
                   {
                       tempStr = dataGridView1.Rows[39].Cells[2].Value.ToString();
-                      Decimal yy = Decimal.Round(Decimal.Parse(tempStr.ToString()), 2);
-                      dataGridView1.Rows[39].Cells[2].Value = yy.ToString();
+                      Decimal rounded = Decimal.Round(Decimal.Parse(tempStr), 2);
+                      dataGridView1.Rows[39].Cells[2].Value = rounded.ToString();
                   }
                   catch
                   { }
@@ -1070,8 +1062,8 @@ namespace CSP_Monitor2
                   try
                   {
                       tempStr = dataGridView1.Rows[40].Cells[2].Value.ToString();
-                      Decimal yy = Decimal.Round(Decimal.Parse(tempStr.ToString()), 2);
-                      dataGridView1.Rows[40].Cells[2].Value = yy.ToString();
+                      Decimal rounded = Decimal.Round(Decimal.Parse(tempStr), 2);
+                      dataGridView1.Rows[40].Cells[2].Value = rounded.ToString();
                   }
                   catch
                   { }
