@@ -1,12 +1,7 @@
 using System;
-using System.Collections.Generic;
-using System.ComponentModel;
 using System.Windows.Forms;
-using System.Data.SqlClient;
 using System.IO;
 using System.Xml;
-using System.Threading;
-using System.Diagnostics;
 
 using ComTest;
 using EvteBex_BMS;
@@ -480,10 +475,8 @@ namespace CSP_Monitor2
                     XmlNodeList nodeList = xmlDoc.SelectSingleNode("paraGroup").ChildNodes;//获取paraGroup节点的所有子节点
                     dataGridView1.Rows.Clear();
                     dataGridView2.Rows.Clear();
-                    int num = 0;
                     foreach (XmlNode xn in nodeList)//遍历所有子节点
                     {
-                        num++;
                         // The cast throws InvalidCastException for comments, text or whitespace
                         // nodes under the root, which aborts loading part way through; rows
                         // already added stay in the grids.
@@ -547,10 +540,8 @@ namespace CSP_Monitor2
                         // Only this type shows the CAN field; it is cleared first so a file
                         // without a param_can element leaves it empty, not stale.
                         textBox1.Text = null;
-                        int num = 0;
                         foreach (XmlNode xn in nodeList)//遍历所有子节点
                         {
-                            num++;
                             XmlElement xe = (XmlElement)xn;//将子节点类型转换为XmlElement类型
                             if (xe.Name == "parameter")
                             {
@@ -595,10 +586,8 @@ namespace CSP_Monitor2
                         XmlNodeList nodeList = xmlDoc.SelectSingleNode("paraGroup").ChildNodes;//获取paraGroup节点的所有子节点
                         dataGridView1.Rows.Clear();
                         dataGridView2.Rows.Clear();
-                        int num = 0;
                         foreach (XmlNode xn in nodeList)//遍历所有子节点
                         {
-                            num++;
                             XmlElement xe = (XmlElement)xn;//将子节点类型转换为XmlElement类型
                             if (xe.Name == "parameter")
                             {
