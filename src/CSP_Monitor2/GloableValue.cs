@@ -1,5 +1,3 @@
-using System.Data.SqlClient;
-
 namespace CSP_Monitor2
 {
     /// <summary>
@@ -26,7 +24,7 @@ namespace CSP_Monitor2
         /// <summary>
         /// Not read by ComPortInfo, which starts its baud rate at 9600.
         /// </summary>
-        public static int commBandRate;
+        public static int commBaudRate;
 
         public static bool commPortOpenOkFlag = false;
         /*BMS设置*/
@@ -134,20 +132,20 @@ namespace CSP_Monitor2
         public static string savedDataFilePath = null;
 
         //单机or并机
-        public static string BMS_typeName = null;
         /// <summary>
         /// BMS_typeName is compared against exact strings such as "BWBM-601", "BWBM-614",
         /// "BWBM-62xx" and "BWP-JZBJ" in the port and CSV code. Any other value falls through to
         /// the default timing and to empty CSV headers.
         /// </summary>
+        public static string BMS_typeName = null;
         public static int BMS_typeNameIndex = 0;
 
         public static int BMS_commVerIndex = 0;
 
-        public static int BMS_seletIndex = 0;
+        public static int BMS_selectIndex = 0;
         
         /***********************************************/
-        //改进4，串口频控
+        //串口频控
         //用于串口是否已打开,默认关闭
         public static bool commStartOnFlag = false;//后台有个默认的 close
 
@@ -173,10 +171,10 @@ namespace CSP_Monitor2
         //电流校准标志
         public static bool zeroAdjustStartFlag = false;
 
-        //电流校准标志
+        //读取参数标志
         public static bool readParamStartFlag = false;
 
-        //电流校准标志
+        //写入参数标志
         public static bool writeParamStartFlag = false;
 
         //参数校准标志
