@@ -345,7 +345,7 @@ namespace CSP_Monitor2
                 sw = new StreamWriter(fs, Encoding.Default);
                 sw.WriteLine(dataLine);
             }
-            catch (Exception myEx)
+            catch (Exception)
             {
                 // On a write failure of the data file, such as the file being locked by a
                 // spreadsheet, a new file name is formed with a growing suffix, e.g.
@@ -417,11 +417,6 @@ namespace CSP_Monitor2
                         sw.WriteLine(dataLine);
                     }
                 }
-            }
-            catch (Exception myEx)
-            {
-                // The caller is told, so a table that was not written is not reported as saved.
-                throw;
             }
             finally
             {

@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using Excel = Microsoft.Office.Interop.Excel;
-using System.Runtime.InteropServices;
 namespace RenteTro
 {
     public class Export
@@ -36,7 +35,7 @@ namespace RenteTro
                     range.Font.Size = 9;
                     range.Font.ColorIndex = 2;
                     range.Interior.ColorIndex = 45;  
-                    range.Borders.LineStyle = 1;
+                    range.Borders.LineStyle = Excel.XlLineStyle.xlContinuous;
                     range.Borders[Excel.XlBordersIndex.xlInsideVertical].Weight = Excel.XlBorderWeight.xlMedium;
                 }
                 for (int i = 0; i < data.DataSource.Rows.Count; i++)
@@ -74,7 +73,7 @@ namespace RenteTro
             {
                 try
                 {
-                    ((Excel._Workbook)excel.ActiveWorkbook).SaveCopyAs(data.Topath);
+                    excel.ActiveWorkbook.SaveCopyAs(data.Topath);
                 }
                 catch (Exception err)
                 {
