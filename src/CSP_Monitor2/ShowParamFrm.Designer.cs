@@ -25,7 +25,7 @@ namespace CSP_Monitor2
             this.dataGridView2 = new System.Windows.Forms.DataGridView();
             this.dataGridViewTextBoxColumn1 = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.dataGridViewTextBoxColumn2 = new System.Windows.Forms.DataGridViewTextBoxColumn();
-            this.sex = new System.Windows.Forms.DataGridViewComboBoxColumn();
+            this.状态 = new System.Windows.Forms.DataGridViewComboBoxColumn();
             this.功能 = new System.Windows.Forms.DataGridViewComboBoxColumn();
             this.tabPage3 = new System.Windows.Forms.TabPage();
             this.label1 = new System.Windows.Forms.Label();
@@ -82,13 +82,13 @@ namespace CSP_Monitor2
             // dataGridView2
             // 
             this.dataGridView2.AllowUserToAddRows = false;
-            this.dataGridView2.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] { this.dataGridViewTextBoxColumn1, this.dataGridViewTextBoxColumn2, this.sex, this.功能 });
+            this.dataGridView2.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] { this.dataGridViewTextBoxColumn1, this.dataGridViewTextBoxColumn2, this.状态, this.功能 });
             this.dataGridView2.Dock = System.Windows.Forms.DockStyle.Fill;
             this.dataGridView2.RowHeadersVisible = false;
             this.dataGridViewTextBoxColumn1.Width = 60;
             this.dataGridViewTextBoxColumn2.Width = 260;
-            this.sex.Items.AddRange(new object[] { "On", "Off" });
-            this.sex.Width = 100;
+            this.状态.Items.AddRange(new object[] { "On", "Off" });
+            this.状态.Width = 100;
             this.功能.Width = 100;
             // 
             // tabPage3

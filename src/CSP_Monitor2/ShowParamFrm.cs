@@ -38,7 +38,7 @@ namespace CSP_Monitor2
         private System.Windows.Forms.Panel PnlButtonArea;
         private System.Windows.Forms.DataGridViewTextBoxColumn dataGridViewTextBoxColumn1;
         private System.Windows.Forms.DataGridViewTextBoxColumn dataGridViewTextBoxColumn2;
-        private System.Windows.Forms.DataGridViewComboBoxColumn sex;
+        private System.Windows.Forms.DataGridViewComboBoxColumn 状态;
         private System.Windows.Forms.DataGridViewComboBoxColumn 功能;
         private System.ComponentModel.IContainer components = null;
         private string xml_FilePath = "";
