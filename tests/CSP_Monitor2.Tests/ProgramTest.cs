@@ -91,6 +91,9 @@ namespace CSP_Monitor2.Tests
         protected ProgramTest()
         {
             Directory.CreateDirectory(Folder);
+            // Mono's file dialog starts in the last folder it used, which an earlier run deleted;
+            // it then falls back to the desktop, and stops on a message box where that is missing.
+            Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.Desktop));
             foreach (string file in Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory, "dormera_*.xml"))
             {
                 File.Copy(file, System.IO.Path.Combine(Folder, System.IO.Path.GetFileName(file)));
